@@ -54,8 +54,8 @@ public class Spawner : MonoBehaviour
         
         if (!isSame)
         {
-            // Integer Random.Range excludes its max, so indices run from 0 to ob.Length - 2.
-            int ind = UnityEngine.Random.Range(0, ob.Length-1);
+            // Integer Random.Range excludes its max, so indices run from 0 to ob.Length - 1.
+            int ind = UnityEngine.Random.Range(0, ob.Length);
             GameObject a = Instantiate(ob[ind], this.transform.position, this.transform.rotation);
             
         }

@@ -330,6 +330,18 @@ public class JobTests
     }
 
     [Fact]
+    public void RandomSpawnsComeFromEveryPrefab()
+    {
+        Load("GameScene1");
+        for (int i = 0; i < 40; i++)
+        {
+            Game.Run("CubeSpawner Spawn");
+        }
+        Assert.NotEmpty(Active("Cube(Clone)"));
+        Assert.NotEmpty(Active("Cube2(Clone)"));
+    }
+
+    [Fact]
     public void CoinsComeAfterRandomDelaysBetweenTheLimits()
     {
         Load("GameScene1", 0);
