@@ -32,14 +32,18 @@ public static class Game
             {
                 Show();
             }
-            else if (GameObject.Find(words[0]) == null)
-            {
-                Console.WriteLine("No active object " + words[0]);
-            }
             else
             {
+                GameObject receiver = GameObject.Find(words[0]);
                 object value = words.Length < 3 ? null : bool.TryParse(words[2], out bool pressed) ? pressed : int.Parse(words[2]);
-                GameObject.Find(words[0]).SendMessage(words[1], value);
+                if (receiver == null)
+                {
+                    Console.WriteLine("No active object " + words[0]);
+                }
+                else
+                {
+                    receiver.SendMessage(words[1], value);
+                }
             }
         }
         catch (Exception e)
