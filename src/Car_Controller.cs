@@ -111,7 +111,7 @@ class Car_Controller : MonoBehaviour
                 // Deactivating the car stops further triggers and physics updates for it.
                 this.gameObject.SetActive(false);
                 ADScounter += 1;
-                if (Advertisement.IsReady() && ADScounter == 4)
+                if (Advertisement.IsReady() && ADScounter >= 4)
                 {
                     ADScounter = 0;
                     Advertisement.Show();

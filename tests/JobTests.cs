@@ -243,6 +243,16 @@ public class JobTests
         }
         Assert.Equal(3, PlayerPrefs.GetInt("Record"));
         Assert.Equal(12, PlayerPrefs.GetInt("MyCoins"));
+
+        // No ad is ready on the 4th run end: the first later run end with one shows it.
+        Advertisement.isSupported = false;
+        for (int run = 1; run <= 5; run++)
+        {
+            Advertisement.isInitialized = run == 5;
+            Load("GameScene1", 2);
+            HitCubes(3);
+        }
+        Assert.Equal(2, Advertisement.shown);
     }
 
     [Fact]
