@@ -206,9 +206,9 @@ public class ShopScript : MonoBehaviour
                 PlayerPrefs.SetInt("MyCoins", MyCoins - CarPrice[CarIndex]);
                 MyCoins -= CarPrice[CarIndex];
                 MyC.text = co+MyCoins.ToString();
-                // Reads CarIndex-1, so this path needs CarIndex > 0. Later prices lose the same
-                // gap as in Start, so they stay consistent without a reload.
-                help= CarPrice[CarIndex] - CarPrice[CarIndex-1];
+                // Later prices lose the same gap as in Start, so they stay consistent without a
+                // reload. Car 0 has no car before it, and as in Start it lowers nothing.
+                help= CarIndex > 0 ? CarPrice[CarIndex] - CarPrice[CarIndex-1] : 0;
                 for (int i = (CarIndex+1); i < Cars.Length; i++)
                 {
                     

@@ -320,6 +320,8 @@ public class JobTests
         Assert.Equal("", PlayerPrefs.GetString("OpenCars"));
         Assert.Equal(0, PlayerPrefs.GetInt("NowCar"));
         Assert.Equal("Buy", Text("BuyButton"));
+        GameObject.Find("Shop").GetComponent<ShopScript>().BuyCar();
+        Assert.Equal("0", PlayerPrefs.GetString("OpenCars"));
     }
 
     [Fact]
