@@ -28,7 +28,7 @@ public class ShopScript : MonoBehaviour
     private int CarIndex;
     private float speed = 30;
     private int CarNow=-1;
-    string co = "Coins: ";
+    string coinsLabel = "Coins: ";
     // Start is called before the first frame update
     void Start()
     {
@@ -36,7 +36,7 @@ public class ShopScript : MonoBehaviour
         OpenCars = PlayerPrefs.GetString("OpenCars");
         CarNow = PlayerPrefs.GetInt("NowCar");
         MyCoins = PlayerPrefs.GetInt("MyCoins");
-        MyC.text = co+MyCoins.ToString();
+        MyC.text = coinsLabel+MyCoins.ToString();
         // The "0" is added to the local copy only. It reaches PlayerPrefs with the first purchase
         // saved by BuyCar.
         OpenCars = OpenCars + "0";
@@ -100,10 +100,10 @@ public class ShopScript : MonoBehaviour
         for (int i=0; i<Cars.Length; i++)
         {
             if (PlayerPrefs.GetString("OpenCars").Contains(i.ToString()) && i > 0)
-            { int help =CarPrice[i] - CarPrice[i - 1];
+            { int priceGap =CarPrice[i] - CarPrice[i - 1];
                 for (int a = (i+1); a < Cars.Length; a++)
                 {
-                    CarPrice[a] -= help;
+                    CarPrice[a] -= priceGap;
                 }
             }
         }
@@ -189,7 +189,7 @@ public class ShopScript : MonoBehaviour
             if (!PlayerPrefs.GetString("OpenCars").Contains(CarIndex.ToString()))
             {
 
-                int help;
+                int priceGap;
 
                     // A purchase needs MyCoins to be at least the price.
                     if (MyCoins-CarPrice[CarIndex]<0)
@@ -205,14 +205,14 @@ public class ShopScript : MonoBehaviour
                 BuyButton.text = "Take";
                 PlayerPrefs.SetInt("MyCoins", MyCoins - CarPrice[CarIndex]);
                 MyCoins -= CarPrice[CarIndex];
-                MyC.text = co+MyCoins.ToString();
+                MyC.text = coinsLabel+MyCoins.ToString();
                 // Later prices lose the same gap as in Start, so they stay consistent without a
                 // reload. Car 0 has no car before it, and as in Start it lowers nothing.
-                help= CarIndex > 0 ? CarPrice[CarIndex] - CarPrice[CarIndex-1] : 0;
+                priceGap= CarIndex > 0 ? CarPrice[CarIndex] - CarPrice[CarIndex-1] : 0;
                 for (int i = (CarIndex+1); i < Cars.Length; i++)
                 {
                     
-                    CarPrice[i] -= help;
+                    CarPrice[i] -= priceGap;
                 }
             }
         }
