@@ -20,6 +20,6 @@ public class Road_Line_Spawner : MonoBehaviour
 
     public void Spawn()
     {
-        GameObject Line = Instantiate(line, this.transform.position, this.transform.rotation);
+        Instantiate(line, this.transform.position, this.transform.rotation);
     }
 }

@@ -26,7 +26,7 @@ public class Spawner : MonoBehaviour
         }
         else if (!isSameTime)
         {
-            StartCoroutine(waite());
+            StartCoroutine(WaitAndSpawn());
         }
         
     }
@@ -36,7 +36,7 @@ public class Spawner : MonoBehaviour
         
     }
 
-    IEnumerator waite()
+    IEnumerator WaitAndSpawn()
     {
   
         // Float Range includes both ends, so with 1 and 3 any delay from 1 to 3 seconds can occur.
@@ -49,20 +49,19 @@ public class Spawner : MonoBehaviour
         if (isSame)
         {
            
-            GameObject a= Instantiate(o,this.transform.position,this.transform.rotation);
+            Instantiate(o,this.transform.position,this.transform.rotation);
         }
         
         if (!isSame)
         {
             // Integer Random.Range excludes its max, so indices run from 0 to ob.Length - 1.
-            int ind = UnityEngine.Random.Range(0, ob.Length);
-            GameObject a = Instantiate(ob[ind], this.transform.position, this.transform.rotation);
+            Instantiate(ob[UnityEngine.Random.Range(0, ob.Length)], this.transform.position, this.transform.rotation);
             
         }
         if (!isSameTime)
         {
             // Re-arms after every spawn, forming a chain that runs while the object stays active.
-            StartCoroutine(waite());
+            StartCoroutine(WaitAndSpawn());
         }
  
     }
