@@ -54,25 +54,25 @@ public class LoadCar : MonoBehaviour
     /// Destroys every car except the selected one, so Cars[index] is the only entry FixedUpdate can
     /// use afterwards.
     /// </summary>
-    void Loadcar(int index1)
+    void Loadcar(int carIndex)
     {
         for (int i = 0; i < Cars.Length; i++)
         {
-            if (index1 != i)
+            if (carIndex != i)
             {
                 Destroy(Cars[i]);
             }
 
         }
-        Cars[index1].SetActive(true);
+        Cars[carIndex].SetActive(true);
     }
 
     /// <summary>
     /// Pressing left also clears right, so the two flags are never true together.
     /// </summary>
-    public void GoLeftCar(bool isOk)
+    public void GoLeftCar(bool isPressed)
     {
-        if (isOk==false)
+        if (isPressed==false)
         {
             GoLeft = false;
         }
@@ -83,9 +83,9 @@ public class LoadCar : MonoBehaviour
         }
     }
 
-    public void GoRightCar(bool isOk)
+    public void GoRightCar(bool isPressed)
     {
-        if (isOk == false)
+        if (isPressed == false)
         {
             GoRight = false;
         }
